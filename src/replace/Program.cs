@@ -167,8 +167,8 @@ namespace replace
                 search = search.Replace("(", "\\(");
                 search = search.Replace(")", "\\)");
                 search = search.Replace("[", "\\[");
-                search = search.Replace("[", "\\[");
-                search = search.Replace("[", "\\[");
+                search = search.Replace("]", "\\]");
+                search = search.Replace("+", "\\+");
                 search = search.Replace("{", "\\{");
                 search = search.Replace("}", "\\}");
                 readOptions|=RegexOptions.IgnoreCase;

@@ -1,0 +1,98 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using Xunit;
+
+public class ReplaceTests
+{
+    static string Replace(string dir, params string[] args) => Run.Mono("replace.exe", dir, "", args);
+
+    static string Read(string path) => File.ReadAllText(path);
+
+    [Theory]
+    [InlineData()]
+    [InlineData("/?")]
+    [InlineData("?")]
+    [InlineData("-?")]
+    public void PrintsHelp(params string[] args)
+    {
+        Assert.Contains("replace [/?|?|-?]", Replace(Run.TempDir(), args));
+    }
+
+    [Fact]
+    public void ReplacesPlainTextInFileFolderAndWildcardNames()
+    {
+        string dir = Run.TempDir();
+        Directory.CreateDirectory(Path.Combine(dir, "sub"));
+        Directory.CreateDirectory(Path.Combine(dir, "all"));
+        File.WriteAllText(Path.Combine(dir, "a.txt"), "Cat a.b axb");
+        File.WriteAllText(Path.Combine(dir, "sub", "b.txt"), "cat");
+        File.WriteAllText(Path.Combine(dir, "sub", "b.log"), "cat");
+        File.WriteAllText(Path.Combine(dir, "all", "c.dat"), "cat");
+        File.WriteAllText(Path.Combine(dir, "all", "d"), "cat");
+
+        Replace(dir, "a.txt", "cAT", "dog");
+        Replace(dir, "a.txt", "A.B", "x");
+        Assert.Equal(new byte[] { 0xff, 0xfe }, File.ReadAllBytes(Path.Combine(dir, "a.txt")).Take(2));
+        Assert.Equal("dog x axb", Read(Path.Combine(dir, "a.txt")));
+
+        Replace(dir, "sub/*.txt", "cat", "owl");
+        Assert.Equal("owl", Read(Path.Combine(dir, "sub", "b.txt")));
+        Assert.Equal("cat", Read(Path.Combine(dir, "sub", "b.log")));
+
+        Replace(Path.Combine(dir, "sub"), "*.log", "cat", "emu");
+        Assert.Equal("emu", Read(Path.Combine(dir, "sub", "b.log")));
+
+        Replace(dir, "all", "cat", "yak");
+        Assert.Equal("yak", Read(Path.Combine(dir, "all", "c.dat")));
+        Assert.Equal("yak", Read(Path.Combine(dir, "all", "d")));
+
+        Replace(dir, "none/*.txt", "cat", "yak");
+        Assert.False(Directory.Exists(Path.Combine(dir, "none")));
+    }
+
+    [Fact]
+    public void PlainTextEscapesBracketsAndPlus()
+    {
+        string dir = Run.TempDir();
+        File.WriteAllText(Path.Combine(dir, "a.txt"), "[x] C++ (y)");
+        Replace(dir, "a.txt", "[x]", "X");
+        Replace(dir, "a.txt", "C++", "D");
+        Replace(dir, "a.txt", "(y)", "Y");
+        Assert.Equal("X D Y", Read(Path.Combine(dir, "a.txt")));
+    }
+
+    [Fact]
+    public void OptionLettersMakeTheSearchARegularExpression()
+    {
+        string dir = Run.TempDir();
+        File.WriteAllText(Path.Combine(dir, "a.txt"), "abc ABC a.c");
+        Replace(dir, "a.txt", "a.c", "_", "/r");
+        Assert.Equal("_ ABC _", Read(Path.Combine(dir, "a.txt")));
+        Replace(dir, "a.txt", "a.c", "-", "/I");
+        Assert.Equal("_ - _", Read(Path.Combine(dir, "a.txt")));
+    }
+
+    [Fact]
+    public void VariableModeShowsTwoBoxesAndSetsTheNewValue()
+    {
+        Environment.SetEnvironmentVariable("REPLACE_TEST", "hello world");
+        int closed = 0;
+        var timer = new Timer { Interval = 200 };
+        timer.Tick += (sender, e) =>
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+            {
+                form.Close();
+                closed++;
+            }
+        };
+        timer.Start();
+        typeof(replace.Program).Assembly.EntryPoint.Invoke(null, new object[] { new[] { "REPLACE_TEST", "world", "there", "/v" } });
+        timer.Stop();
+        Assert.Equal(2, closed);
+        Assert.Equal("hello there", Environment.GetEnvironmentVariable("REPLACE_TEST"));
+    }
+}
