@@ -2,14 +2,14 @@ using Xunit;
 
 public class SmallBasicProgramTests
 {
-    static string Run3(string input) => Run.Mono("SmallBasicProgram.exe", Run.TempDir(), input);
+    static string RunProgram(string input) => Run.Mono("SmallBasicProgram.exe", Run.TempDir(), input);
 
-    static string Result(string input) => Run3(input).Split(new[] { "---RESULT---\n\n" }, 2, System.StringSplitOptions.None)[1];
+    static string Result(string input) => RunProgram(input).Split(new[] { "---RESULT---\n\n" }, 2, System.StringSplitOptions.None)[1];
 
     [Fact]
     public void AsksThreeQuestionsAndReplacesTheFirstMatch()
     {
-        string output = Run3("12cd34\ncd\nXY\n");
+        string output = RunProgram("12cd34\ncd\nXY\n");
         Assert.Contains("Write your string", output);
         Assert.Contains("String to be replaced", output);
         Assert.Contains("String for substitution", output);
