@@ -29,17 +29,19 @@ public class ReplaceTests
         File.WriteAllText(Path.Combine(dir, "a.txt"), "Cat a.b axb");
         File.WriteAllText(Path.Combine(dir, "sub", "b.txt"), "cat");
         File.WriteAllText(Path.Combine(dir, "sub", "b.log"), "cat");
+        File.WriteAllText(Path.Combine(dir, "sub", "ab.txt"), "cat");
         File.WriteAllText(Path.Combine(dir, "all", "c.dat"), "cat");
         File.WriteAllText(Path.Combine(dir, "all", "d"), "cat");
 
         Replace(dir, "a.txt", "cAT", "dog");
         Replace(dir, "a.txt", "A.B", "x");
-        Assert.Equal(new byte[] { 0xff, 0xfe }, File.ReadAllBytes(Path.Combine(dir, "a.txt")).Take(2));
+        Assert.DoesNotContain((byte)0, File.ReadAllBytes(Path.Combine(dir, "a.txt")));
         Assert.Equal("dog x axb", Read(Path.Combine(dir, "a.txt")));
 
-        Replace(dir, "sub/*.txt", "cat", "owl");
+        Replace(dir, "sub/b*.txt", "cat", "owl");
         Assert.Equal("owl", Read(Path.Combine(dir, "sub", "b.txt")));
         Assert.Equal("cat", Read(Path.Combine(dir, "sub", "b.log")));
+        Assert.Equal("cat", Read(Path.Combine(dir, "sub", "ab.txt")));
 
         Replace(Path.Combine(dir, "sub"), "*.log", "cat", "emu");
         Assert.Equal("emu", Read(Path.Combine(dir, "sub", "b.log")));
@@ -53,25 +55,29 @@ public class ReplaceTests
     }
 
     [Fact]
-    public void PlainTextEscapesBracketsAndPlus()
+    public void PlainTextEscapesPatternCharacters()
     {
         string dir = Run.TempDir();
-        File.WriteAllText(Path.Combine(dir, "a.txt"), "[x] C++ (y)");
+        File.WriteAllText(Path.Combine(dir, "a.txt"), "[x] C++ (y) C:\\dir ^a $5 a|b");
         Replace(dir, "a.txt", "[x]", "X");
         Replace(dir, "a.txt", "C++", "D");
         Replace(dir, "a.txt", "(y)", "Y");
-        Assert.Equal("X D Y", Read(Path.Combine(dir, "a.txt")));
+        Replace(dir, "a.txt", "C:\\dir", "E");
+        Replace(dir, "a.txt", "$5", "F");
+        Replace(dir, "a.txt", "a|b", "G");
+        Replace(dir, "a.txt", "^a", "H");
+        Assert.Equal("X D Y E H F G", Read(Path.Combine(dir, "a.txt")));
     }
 
     [Fact]
-    public void OptionLettersMakeTheSearchARegularExpression()
+    public void OptionLetterRMakesARegularExpressionAndIMakesItCaseSensitive()
     {
         string dir = Run.TempDir();
-        File.WriteAllText(Path.Combine(dir, "a.txt"), "abc ABC a.c");
-        Replace(dir, "a.txt", "a.c", "_", "/r");
-        Assert.Equal("_ ABC _", Read(Path.Combine(dir, "a.txt")));
-        Replace(dir, "a.txt", "a.c", "-", "/I");
-        Assert.Equal("_ - _", Read(Path.Combine(dir, "a.txt")));
+        File.WriteAllText(Path.Combine(dir, "a.txt"), "abc ABC a.c A.C");
+        Replace(dir, "a.txt", "a.c", "_", "/i");
+        Assert.Equal("abc ABC _ A.C", Read(Path.Combine(dir, "a.txt")));
+        Replace(dir, "a.txt", "a.c", "-", "/r");
+        Assert.Equal("- - _ -", Read(Path.Combine(dir, "a.txt")));
     }
 
     [Fact]
@@ -90,8 +96,10 @@ public class ReplaceTests
         };
         timer.Start();
         typeof(replace.Program).Assembly.EntryPoint.Invoke(null, new object[] { new[] { "REPLACE_TEST", "world", "there", "/v" } });
-        timer.Stop();
         Assert.Equal(2, closed);
         Assert.Equal("hello there", Environment.GetEnvironmentVariable("REPLACE_TEST"));
+        typeof(replace.Program).Assembly.EntryPoint.Invoke(null, new object[] { new[] { "REPLACE_UNSET", "world", "there", "/v" } });
+        timer.Stop();
+        Assert.Equal(4, closed);
     }
 }

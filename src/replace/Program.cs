@@ -57,13 +57,15 @@ namespace replace
 
         public static void ReplaceVariable(string variable, string search, string replace, string options)
         {
-            string text = Environment.GetEnvironmentVariable(variable);
+            string text = Environment.GetEnvironmentVariable(variable) ?? "";
             // Shows the value before the change; the second box, after reading it back, shows the
             // result.
             MessageBox.Show(text);
             text = ReplaceText(text, search, replace, options);
-            // This overload changes the variable for the current process only.
+            // The first call changes the variable for the current process, the second keeps it for
+            // the user after the tool exits.
             Environment.SetEnvironmentVariable(variable, text);
+            Environment.SetEnvironmentVariable(variable, text, EnvironmentVariableTarget.User);
             text = Environment.GetEnvironmentVariable(variable);
             MessageBox.Show(text);
         }
@@ -116,9 +118,8 @@ namespace replace
             string[] files2 = Directory.GetFiles(dir);
             foreach (var item in files2)
             {
-                // The pattern is anchored only at the end and is tested against the full path, so
-                // it has to match the trailing part of the name.
-                if (Regex.IsMatch(item, pattern + "$"))
+                // The pattern is anchored at both ends and is tested against the file name alone.
+                if (Regex.IsMatch(Path.GetFileName(item), "^" + pattern + "$"))
                 {
                     ReplaceFile(item, search, replace, options);
                 }
@@ -130,17 +131,17 @@ namespace replace
             FileStream stream=File.OpenRead(filename);
             byte[] headers=new byte[2];
             Encoding encoding=Encoding.Default;
-            if (stream.Read(headers,0,2)>2)
+            if (stream.Read(headers,0,2)==2)
             {
-                if (headers==new byte[2]{0xff,0xfe})
+                if (headers.SequenceEqual(new byte[2]{0xff,0xfe}))
                 {
                     encoding=Encoding.Unicode;
                 }
-                if (headers== new byte[2] { 0xfe, 0xff })
+                if (headers.SequenceEqual(new byte[2] { 0xfe, 0xff }))
                 {
                     encoding = Encoding.BigEndianUnicode;
                 }
-                if (headers == new byte[2] { 0xef, 0xbb })
+                if (headers.SequenceEqual(new byte[2] { 0xef, 0xbb }))
                 {
                     encoding=Encoding.UTF8;
                 } 
@@ -148,19 +149,19 @@ namespace replace
             stream.Close();
             string text=File.ReadAllText(filename,encoding);
             text=ReplaceText(text,search,replace,options);
-            // The file is always rewritten as UTF-16 little-endian with a byte order mark,
-            // whatever encoding it was read with.
-            File.WriteAllText(filename,text,Encoding.Unicode);
+            // The file is rewritten in the encoding it was read with.
+            File.WriteAllText(filename,text,encoding);
             return true;
         }
 
         public static string ReplaceText(string text, string search, string replace, string options)
         {
             RegexOptions readOptions=RegexOptions.None;
-            // With three arguments, the search text is treated as plain text by escaping the
-            // common pattern characters, and matching ignores case.
-            if (options == null)
+            // Without the r option, the search text is treated as plain text by escaping the
+            // pattern characters, and the replacement is taken as it is.
+            if (options == null || !options.Contains("r"))
             {
+                search = search.Replace("\\", "\\\\");
                 search = search.Replace(".", "\\.");
                 search = search.Replace("?", "\\?");
                 search = search.Replace("*", "\\*");
@@ -171,17 +172,16 @@ namespace replace
                 search = search.Replace("+", "\\+");
                 search = search.Replace("{", "\\{");
                 search = search.Replace("}", "\\}");
+                search = search.Replace("^", "\\^");
+                search = search.Replace("$", "\\$");
+                search = search.Replace("|", "\\|");
+                replace = replace.Replace("$", "$$");
+            }
+            // Matching ignores case unless the i option is given.
+            if (options == null || !options.Contains("i"))
+            {
                 readOptions|=RegexOptions.IgnoreCase;
             }
-            else
-            {
-                if (options.Contains("I"))
-                {
-                    readOptions|=RegexOptions.IgnoreCase;
-                }
-            }
-            // The replacement string is still interpreted by Regex.Replace, so "$" sequences in it
-            // act as substitutions.
             text=Regex.Replace(text,search,replace,readOptions);
             return text;
         }
