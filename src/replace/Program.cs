@@ -156,7 +156,7 @@ namespace replace
 
         public static string ReplaceText(string text, string search, string replace, string options)
         {
-            RegexOptions readOptions=RegexOptions.None;
+            RegexOptions regexOptions=RegexOptions.None;
             // Without the r option, the search text is treated as plain text by escaping the
             // pattern characters, and the replacement is taken as it is.
             if (options == null || !options.Contains("r"))
@@ -180,9 +180,9 @@ namespace replace
             // Matching ignores case unless the i option is given.
             if (options == null || !options.Contains("i"))
             {
-                readOptions|=RegexOptions.IgnoreCase;
+                regexOptions|=RegexOptions.IgnoreCase;
             }
-            text=Regex.Replace(text,search,replace,readOptions);
+            text=Regex.Replace(text,search,replace,regexOptions);
             return text;
         }
     }
