@@ -72,21 +72,21 @@ internal sealed class _SmallBasicProgram
 				// Characters before the match collect in buffer slot 1, the prefix kept ahead of
 				// the substitution.
 				if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean((position < index))) {
-					buffer = Microsoft.SmallBasic.Library.Primitive.SetArrayValue(((Microsoft.SmallBasic.Library.Primitive)(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(buffer, ((Microsoft.SmallBasic.Library.Primitive)(1)))) + ((Microsoft.SmallBasic.Library.Primitive)(Microsoft.SmallBasic.Library.Text.GetSubText(text, position, ((Microsoft.SmallBasic.Library.Primitive)(1)))))), buffer, ((Microsoft.SmallBasic.Library.Primitive)(1)));
+					buffer = Microsoft.SmallBasic.Library.Primitive.SetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(buffer, ((Microsoft.SmallBasic.Library.Primitive)(1))) + Microsoft.SmallBasic.Library.Text.GetSubText(text, position, ((Microsoft.SmallBasic.Library.Primitive)(1))), buffer, ((Microsoft.SmallBasic.Library.Primitive)(1)));
 				}
 				else {
 					// Characters from index through index - 1 + length of the piece are the
 					// matched span and go to neither buffer; e.g. text "abcdef", piece "cd": index
 					// 3, span 3..4, so buffer 1 gets "ab" and buffer 2 gets "ef".
-					if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean((position > ((Microsoft.SmallBasic.Library.Primitive)((index - ((Microsoft.SmallBasic.Library.Primitive)(1))) + Microsoft.SmallBasic.Library.Text.GetLength(query)))))) {
-						buffer = Microsoft.SmallBasic.Library.Primitive.SetArrayValue(((Microsoft.SmallBasic.Library.Primitive)(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(buffer, ((Microsoft.SmallBasic.Library.Primitive)(2)))) + ((Microsoft.SmallBasic.Library.Primitive)(Microsoft.SmallBasic.Library.Text.GetSubText(text, position, ((Microsoft.SmallBasic.Library.Primitive)(1)))))), buffer, ((Microsoft.SmallBasic.Library.Primitive)(2)));
+					if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean((position > (index - ((Microsoft.SmallBasic.Library.Primitive)(1))) + Microsoft.SmallBasic.Library.Text.GetLength(query)))) {
+						buffer = Microsoft.SmallBasic.Library.Primitive.SetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(buffer, ((Microsoft.SmallBasic.Library.Primitive)(2))) + Microsoft.SmallBasic.Library.Text.GetSubText(text, position, ((Microsoft.SmallBasic.Library.Primitive)(1))), buffer, ((Microsoft.SmallBasic.Library.Primitive)(2)));
 					}
 				}
 				position = (position + ((Microsoft.SmallBasic.Library.Primitive)(1)));
 			}
 			// Only the first match is swapped; a later copy of the piece sits in buffer 2 and is
 			// kept as it is.
-			finaltext = ((Microsoft.SmallBasic.Library.Primitive)((Microsoft.SmallBasic.Library.Primitive)((Microsoft.SmallBasic.Library.Primitive.GetArrayValue(buffer, ((Microsoft.SmallBasic.Library.Primitive)(1)))) + ((Microsoft.SmallBasic.Library.Primitive)(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(input, ((Microsoft.SmallBasic.Library.Primitive)(3)))))) + ((Microsoft.SmallBasic.Library.Primitive)(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(buffer, ((Microsoft.SmallBasic.Library.Primitive)(2)))))));
+			finaltext = Microsoft.SmallBasic.Library.Primitive.GetArrayValue(buffer, ((Microsoft.SmallBasic.Library.Primitive)(1))) + Microsoft.SmallBasic.Library.Primitive.GetArrayValue(input, ((Microsoft.SmallBasic.Library.Primitive)(3))) + Microsoft.SmallBasic.Library.Primitive.GetArrayValue(buffer, ((Microsoft.SmallBasic.Library.Primitive)(2)));
 		}
 		else {
 			// With no match the text is printed unchanged.
